@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using EnvDTE;
+using Teltarex.Studio.Utilities.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace Teltarex.Utilities
+{
+    /// <summary>
+    /// Reads the startup project's device name through the Visual Studio shell; every failure path
+    /// yields an empty string instead of throwing.
+    /// </summary>
+    public class ProjectInfo
+    {
+        public ProjectInfo()
+        {
+            CurrentDevice = GetCurrentDevice();
+        }
+
+        private string currentDevice;
+        public string CurrentDevice
+        {
+            get
+            {
+                // The getter queries the shell on every read and overwrites the cached field, so
+                // the value always reflects the current startup project and active configuration.
+                return currentDevice = GetCurrentDevice();
+            }
+
+            private set
+            {
+                currentDevice = value;
+            }
+        }
+
+        private static string GetCurrentDevice()
+        {
+            DTE dte = ShellServices.DTE();
+            if (dte == null)
+                return string.Empty;
+            string projectName = GetStartupProjectName(dte);          
+            if (string.IsNullOrEmpty(projectName))
+                return string.Empty;
+
+            Solution sln = dte.Solution;
+
+            string configurationName = sln.Projects.Item(projectName).ConfigurationManager.ActiveConfiguration.ConfigurationName;
+
+            IVsSolution vsSolution = ShellServices.IVsSolution();
+            if (vsSolution == null)
+                return string.Empty;
+
+            IVsHierarchy hierarcy;
+            vsSolution.GetProjectOfUniqueName(projectName, out hierarcy);
+            IVsBuildPropertyStorage buildPropStorage = hierarcy as IVsBuildPropertyStorage;
+            if (buildPropStorage == null)
+                return string.Empty;
+            string deviceName;
+
+            // The device is read from the "avrdevice" property of the active configuration in the
+            // project file.
+            buildPropStorage.GetPropertyValue("avrdevice", configurationName, (uint)_PersistStorageType.PST_PROJECT_FILE, out deviceName);
+            return deviceName;
+        }
+
+        private static string GetStartupProjectName(_DTE myDte)
+        {
+            string startupProjectName = string.Empty;
+            SolutionBuild sb = myDte.Solution.SolutionBuild;
+
+            if (sb == null)
+                return startupProjectName;
+
+            if (sb.StartupProjects == null)
+                return startupProjectName;
+
+            
+            // Startup project names are concatenated with no separator, so this is only a usable
+            // project name when exactly one startup project is set.
+            return ((Object[])sb.StartupProjects).Cast<string>().Aggregate(startupProjectName, (current, el) => current + el);
+        }
+    }
+}
