@@ -63,7 +63,7 @@ namespace Teltarex.Utilities
             return deviceName;
         }
 
-        private static string GetStartupProjectName(_DTE myDte)
+        private static string GetStartupProjectName(DTE myDte)
         {
             string startupProjectName = string.Empty;
             SolutionBuild sb = myDte.Solution.SolutionBuild;

@@ -10,6 +10,8 @@ using System.IO;
 
 namespace Teltarex.VsIde.AvrStudio.Utils
 {
+	using Project = EnvDTE.Project;
+	using Language = Teltarex.Studio.Extensibility.Toolchain.Language;
 	
 	public static class DteProjectUtils
 	{

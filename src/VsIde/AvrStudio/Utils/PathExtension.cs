@@ -4,7 +4,7 @@ using Microsoft.VisualStudio.Shell;
 
 namespace Teltarex.VsIde.AvrStudio.Utils
 {
-    public class PathExtension
+    public static class PathExtension
     {
         /// <summary>
         /// Make a path relative, if both filepath and baseUrl are rooted
@@ -46,6 +46,14 @@ namespace Teltarex.VsIde.AvrStudio.Utils
             var uriPath = new Uri(targetPath, UriKind.Absolute);
             var uriBase = new Uri(basePath, UriKind.Absolute);
             return Uri.UnescapeDataString(uriBase.MakeRelativeUri(uriPath).ToString().NormalizeSeparator());
+        }
+
+        /// <summary>
+        /// Turns each '/' into the platform's directory separator.
+        /// </summary>
+        public static string NormalizeSeparator(this string path)
+        {
+            return path.Replace('/', Path.DirectorySeparatorChar);
         }
     }
 }

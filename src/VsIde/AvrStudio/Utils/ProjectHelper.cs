@@ -5,6 +5,8 @@ using System;
 
 namespace Teltarex.VsIde.AvrStudio.Utils
 {
+    using Project = EnvDTE.Project;
+
     public static class ProjectHelper
     {
         /// <summary>

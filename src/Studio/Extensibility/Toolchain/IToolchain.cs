@@ -1,0 +1,12 @@
+namespace Teltarex.Studio.Extensibility.Toolchain
+{
+    public interface IToolchain
+    {
+        IToolchainInfo Info { get; }
+    }
+
+    public interface IToolchainInfo
+    {
+        string ToolchainType { get; }
+    }
+}

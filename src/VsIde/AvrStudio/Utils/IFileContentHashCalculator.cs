@@ -1,0 +1,7 @@
+namespace Teltarex.VsIde.AvrStudio.Utils
+{
+    public interface IFileContentHashCalculator
+    {
+        string GetFileContentHash(string filePath);
+    }
+}
