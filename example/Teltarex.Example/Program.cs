@@ -46,7 +46,7 @@ namespace Teltarex.Example
                     Console.WriteLine("  {0}: {1}", column.DisplayName, column.FieldValue(device));
                 }
                 Console.WriteLine("Platform: {0}", platform);
-                string toolchain = ToolchainSelector.GetToolchain(deviceName, language);
+                string toolchain = ToolchainSelector.GetToolchain(platform, language);
                 Console.WriteLine("Toolchain ({0}): {1}", language, toolchain);
 
                 Logger.LogInfo(string.Format("{0} uses the toolchain {1} for {2}.", device.Name, toolchain, language));
