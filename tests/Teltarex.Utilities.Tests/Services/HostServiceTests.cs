@@ -80,13 +80,13 @@ namespace Teltarex.Utilities.Tests.Services
             var log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Stubs.HlpViewer.Program.LogFileName);
             File.Delete(log);
 
-            HelpViewer.OpenFromId(" atmel;device:\"ATmega328P\" ");
+            HelpViewer.OpenFromId(" teltarex;device:\"ATmega328P\" ");
 
             for (int i = 0; i < 100 && !File.Exists(log); i++)
             {
                 System.Threading.Thread.Sleep(100);
             }
-            Assert.Equal("/catalogName TeltarexStudio70 /helpQuery method=page&id=atmel;device:ATmega328P /launchingApp Teltarex,Teltarex Studio,7.0",
+            Assert.Equal("/catalogName TeltarexStudio70 /helpQuery method=page&id=teltarex;device:ATmega328P /launchingApp Teltarex,Teltarex Studio,7.0",
                          File.ReadAllText(log).Trim());
         }
 
