@@ -43,6 +43,11 @@ namespace Teltarex.Utilities.Tests.Utils
 
                 AvrEnvironmentVariableUtil.RemoveFromEnvironmentPathVariable("C:/Tools/");
                 Assert.Equal(@"C:\Bin;", Environment.GetEnvironmentVariable(variable));
+
+                // A subfolder's entry is not the folder's: it stays whole.
+                Environment.SetEnvironmentVariable(variable, @"C:\Tools\Bin;C:\Bin;C:\Tools");
+                AvrEnvironmentVariableUtil.RemoveFromEnvironmentPathVariable(@"C:\Tools");
+                Assert.Equal(@"C:\Tools\Bin;C:\Bin", Environment.GetEnvironmentVariable(variable));
             }
             finally
             {

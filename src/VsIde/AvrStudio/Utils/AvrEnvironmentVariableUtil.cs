@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Teltarex.Studio.Services;
 
 namespace Teltarex.VsIde.AvrStudio.Utils
@@ -63,7 +64,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 			{
                 // Failures are reported to the status service rather than thrown, so callers
                 // continue without knowing whether PATH changed.
-                ATServiceProvider.StatusService.ReportStatus(new Status(12000, StatusSeverity.Error, "Could not set the environment variable 'Path'", ex.InnerException));
+                ATServiceProvider.StatusService.ReportStatus(new Status(12000, StatusSeverity.Error, "Could not set the environment variable 'Path'", ex));
 			}
         }
 
@@ -89,25 +90,19 @@ namespace Teltarex.VsIde.AvrStudio.Utils
                         pathToRemove = pathToRemove.Substring(0, (pathToRemove.Length - 1));
                     }
 
-                    // The match is a plain substring test, so the text is removed wherever it
-                    // appears in PATH.
-                    if (pathVariable != null && pathVariable.Contains(pathToRemove))
+                    // Only whole entries equal to the folder are removed, each with its separator,
+                    // so no empty ";;" slot is left behind.
+                    var entries = pathVariable?.Split(';');
+                    if (entries != null && entries.Contains(pathToRemove))
                     {
-                        // The separator is removed along with the entry when present, so no empty
-                        // ";;" slot is left behind.
-                        if (pathVariable.Contains(pathToRemove + ";"))
-                        {
-                            pathToRemove += ";";
-                        }
-
-                        pathVariable = pathVariable.Replace(pathToRemove, string.Empty);
+                        pathVariable = string.Join(";", entries.Where(entry => entry != pathToRemove));
                         Environment.SetEnvironmentVariable(Properties.Resources.PathVariableName, pathVariable, EnvironmentVariableTarget.Process);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ATServiceProvider.StatusService.ReportStatus(new Status(12000, StatusSeverity.Error, "Could remove the given entry from environment variable 'Path'", ex.InnerException));
+                ATServiceProvider.StatusService.ReportStatus(new Status(12000, StatusSeverity.Error, "Could remove the given entry from environment variable 'Path'", ex));
             }
         }
     }
