@@ -59,8 +59,9 @@ namespace Teltarex.Utilities
 
             // The device is read from the "avrdevice" property of the active configuration in the
             // project file.
-            buildPropStorage.GetPropertyValue("avrdevice", configurationName, (uint)_PersistStorageType.PST_PROJECT_FILE, out deviceName);
-            return deviceName;
+            if (buildPropStorage.GetPropertyValue("avrdevice", configurationName, (uint)_PersistStorageType.PST_PROJECT_FILE, out deviceName) != 0)
+                return string.Empty;
+            return deviceName ?? string.Empty;
         }
 
         private static string GetStartupProjectName(DTE myDte)
@@ -74,10 +75,10 @@ namespace Teltarex.Utilities
             if (sb.StartupProjects == null)
                 return startupProjectName;
 
-            
-            // Startup project names are concatenated with no separator, so this is only a usable
-            // project name when exactly one startup project is set.
-            return ((Object[])sb.StartupProjects).Cast<string>().Aggregate(startupProjectName, (current, el) => current + el);
+            // Only one startup project names the project whose device is current; with several
+            // (or none) the name stays empty.
+            var startupProjects = (Object[])sb.StartupProjects;
+            return startupProjects.Length == 1 ? (string)startupProjects[0] : startupProjectName;
         }
     }
 }

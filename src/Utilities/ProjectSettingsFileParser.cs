@@ -42,10 +42,10 @@ namespace Teltarex.Utilities
                     // properties.
                     if (rootNode?.Attributes != null && rootNode.Attributes.GetNamedItem("schemaVersion") != null && rootNode.Attributes.GetNamedItem("schemaVersion").Value == "1.0")
                     {
-                        // Every child node of the root becomes one entry, keyed by its element
+                        // Every child element of the root becomes one entry, keyed by its element
                         // name, so the same name may appear several times with different
                         // configurations.
-                        foreach (XmlNode nextProperty in rootNode.ChildNodes)
+                        foreach (XmlNode nextProperty in rootNode.SelectNodes("*"))
                         {
                             // A property without a Configuration attribute gets an empty
                             // configuration name, meaning it applies to all configurations.

@@ -13,14 +13,14 @@ namespace Teltarex.Studio.Utilities
     public static class DeviceExtensions
     {
         /// <summary>
-        /// Shared across all devices and never bounded; the key is the lowercased device name
-        /// followed by the lowercased identifier, e.g. "dev" + "portb" gives "devportb".
+        /// Shared across all devices and never bounded; the key is the lowercased device name, a
+        /// ';' and the lowercased identifier, e.g. "dev" and "portb" give "dev;portb".
         /// </summary>
         static readonly Dictionary<string, string> KeywordCache = new Dictionary<string, string>();
         
         public static string GetHelpKeywordString(this IDevice device, string identifier)
         {
-            string cacheKey = device.Name.ToLower() + identifier.ToLower();
+            string cacheKey = device.Name.ToLower() + ";" + identifier.ToLower();
             if (KeywordCache.ContainsKey(cacheKey))
             {
                 return KeywordCache[cacheKey];

@@ -15,9 +15,12 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 		/// </summary>
 		public FileContentHashCalculator()
 		{
-			if (GetAlgorithm() == null)
+			using (HashAlgorithm probe = GetAlgorithm())
 			{
-				throw new System.InvalidOperationException("Failed to create checksum algorithm");
+				if (probe == null)
+				{
+					throw new System.InvalidOperationException("Failed to create checksum algorithm");
+				}
 			}
 		}
 

@@ -159,7 +159,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils
         private string GetMatchedString(string query)
         {
             // Single throws unless exactly one item equals the query, so callers first check
-            // IsMatch or pass an item taken from the list.
+            // IsMatch.
             return SearchList.Single(n => n.ToLower() == query.ToLower());
         }
 
@@ -290,7 +290,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils
                 _ignoreTextChanges = false;
                 // Raised after the flag is cleared, so a handler that sets the text is processed
                 // normally.
-                NotifyMatch(GetMatchedString(selectedText));
+                NotifyMatch(selectedText);
             }
             textBox.SelectAll();
         }
@@ -345,13 +345,21 @@ namespace Teltarex.VsIde.AvrStudio.Utils
             }
         }
 
+        /// <summary>
+        /// The window whose moves the popup follows while the control is loaded, and the handler
+        /// that follows them; Unloaded removes it again.
+        /// </summary>
+        private Window _parentWindow;
+        private EventHandler _parentWindowMoved;
+
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             var parentWindow = Window.GetWindow(this);
 
             if (parentWindow != null)
             {
-                parentWindow.LocationChanged += (_, __) =>
+                _parentWindow = parentWindow;
+                parentWindow.LocationChanged += _parentWindowMoved = (_, __) =>
                 {
                     // Shift the popup horizontally by 1 pixel to trick it into updating its location on screen.
                     var offset = popUp.HorizontalOffset;
@@ -359,6 +367,12 @@ namespace Teltarex.VsIde.AvrStudio.Utils
                     popUp.HorizontalOffset = offset;
                 };
             }
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (_parentWindow != null) _parentWindow.LocationChanged -= _parentWindowMoved;
+            _parentWindow = null;
         }
 
         protected override void OnLostKeyboardFocus(KeyboardFocusChangedEventArgs e)

@@ -74,6 +74,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils
                 }
                 finally
                 {
+                    md5G.Dispose();
                     if (fileStream != null)
                     {
                         fileStream.Close();

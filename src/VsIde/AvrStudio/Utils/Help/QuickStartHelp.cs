@@ -81,7 +81,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.Help
 
             // Starts the viewer with AppRoot as the working directory; if AppRoot was not found it
             // stays null.
-            System.Diagnostics.Process.Start(processStartInfo);
+            System.Diagnostics.Process.Start(processStartInfo)?.Dispose();
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
 
         public static Point GetPointRelativeToElement(UIElement element, Point point)
         {
-            return element.TranslatePoint( point, element);
+            return element.PointFromScreen(point);
         }
 
         public static Point GetMousePositionRelativeToElement(UIElement element)
