@@ -26,10 +26,10 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 			{
 				// Forward slashes are normalised so "src/main.c" compares equal to a backslash
 				// path.
-				string text = destinationPathInProjectFolder.Replace('/', Path.DirectorySeparatorChar);
+				string destinationPath = destinationPathInProjectFolder.Replace('/', Path.DirectorySeparatorChar);
 				foreach (Document document in project.DTE.Documents)
 				{
-					if (string.Compare(document.FullName, text, true) == 0)
+					if (string.Compare(document.FullName, destinationPath, true) == 0)
 					{
 						document.Close(vsSaveChanges.vsSaveChangesYes);
 					}
@@ -83,12 +83,12 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 			exists = false;
 			foreach (ProjectItem projectItem in projectItems)
 			{
-				bool flag = true;
+				bool kindMatches = true;
 				if (!string.IsNullOrEmpty(projectItemType))
 				{
-					flag = (string.Compare(projectItem.Kind, projectItemType, true) == 0);
+					kindMatches = (string.Compare(projectItem.Kind, projectItemType, true) == 0);
 				}
-				if (flag && (string.Compare(projectItem.Name, itemName, true) == 0))
+				if (kindMatches && (string.Compare(projectItem.Name, itemName, true) == 0))
 				{
 					result = projectItem;
 					exists = true;
@@ -122,13 +122,13 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 		/// </summary>
 		public static string GetSolutionName()
 		{
-			string text = string.Empty;
-			DTE globalService = Package.GetGlobalService(typeof(DTE)) as DTE;
-			if (globalService != null && globalService.Solution != null)
+			string solutionName = string.Empty;
+			DTE dte = Package.GetGlobalService(typeof(DTE)) as DTE;
+			if (dte != null && dte.Solution != null)
 			{
-				text = Path.GetFileNameWithoutExtension(globalService.Solution.FullName);
+				solutionName = Path.GetFileNameWithoutExtension(dte.Solution.FullName);
 			}
-			return text;
+			return solutionName;
 		}
 
 		
@@ -168,10 +168,10 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 			{
 				// Failures are reported as warning 21500 if the status service exists, and are
 				// never thrown.
-				IStatusReportService globalService = Package.GetGlobalService(typeof(SStatusReportService)) as IStatusReportService;
-				if (globalService != null)
+				IStatusReportService statusService = Package.GetGlobalService(typeof(SStatusReportService)) as IStatusReportService;
+				if (statusService != null)
 				{
-					globalService.ReportStatus(new Status(21500, StatusSeverity.Warning, string.Format("Could not open the Solution Explorer. {0}", ex.Message), ex.InnerException));
+					statusService.ReportStatus(new Status(21500, StatusSeverity.Warning, string.Format("Could not open the Solution Explorer. {0}", ex.Message), ex.InnerException));
 				}
 			}
 		}
@@ -184,45 +184,45 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 				throw new Exception("Could not get DTE object from DTE global service.");
 			}
 			string projectTemplate = ((Solution2)dte.Solution).GetProjectTemplate(projectTemplateFileName, projectLanguageName);
-			string text;
-			string text2 = string.Empty;
-			string str = solutionName + ".atsln";
+			string projectDirectory;
+			string solutionFilePath = string.Empty;
+			string solutionFileName = solutionName + ".atsln";
 			if (addToSolution)
 			{
-				text = Path.Combine(createProjDirectory, projectName);
+				projectDirectory = Path.Combine(createProjDirectory, projectName);
 			}
 			else
 			{
 				// With directory "C:\p", solution "S" and project "P", the project goes to
 				// C:\p\S\P and C:\p\S\S.atsln is returned.
-				string path = Path.Combine(createProjDirectory, solutionName);
-				text2 = Path.Combine(path, str);
-				text = Path.Combine(path, projectName);
+				string solutionDirectory = Path.Combine(createProjDirectory, solutionName);
+				solutionFilePath = Path.Combine(solutionDirectory, solutionFileName);
+				projectDirectory = Path.Combine(solutionDirectory, projectName);
 			}
 			// The wizard reads these by position. The fifth is true only when a new solution is
 			// created.
-			object[] array = new object[]
+			object[] wizardParameters = new object[]
 			{
 				"{0F90E1D0-4999-11D1-B6D1-00A0C90F2744}",
 				projectName,
-				text,
+				projectDirectory,
 				"",
 				!addToSolution,
-				str,
+				solutionFileName,
 				true
 			};
-			dte.LaunchWizard(projectTemplate, ref array);
+			dte.LaunchWizard(projectTemplate, ref wizardParameters);
 			if (addToSolution)
 			{
 				dte.Solution.Properties.Item("StartupProject").Value = projectName;
-				text2 = dte.Solution.FileName;
+				solutionFilePath = dte.Solution.FileName;
 			}
 			IVsSolution vsSolution = Package.GetGlobalService(typeof(IVsSolution)) as IVsSolution;
 			if (vsSolution != null)
 			{
 				vsSolution.SaveSolutionElement(0U, null, 0U);
 			}
-			return text2;
+			return solutionFilePath;
 		}
 	}
 }

@@ -20,9 +20,9 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 			{
 				throw new InvalidOperationException();
 			}
-			int num = 0;
-			ErrorHandler.ThrowOnFailure(vsExtensibility.IsInAutomationFunction(out num));
-			return num != 0;
+			int inAutomation = 0;
+			ErrorHandler.ThrowOnFailure(vsExtensibility.IsInAutomationFunction(out inAutomation));
+			return inAutomation != 0;
 		}
 
 		public static bool IsBuildStudioInvokedforCommandLine()
