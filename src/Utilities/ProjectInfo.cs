@@ -50,9 +50,9 @@ namespace Teltarex.Utilities
             if (vsSolution == null)
                 return string.Empty;
 
-            IVsHierarchy hierarcy;
-            vsSolution.GetProjectOfUniqueName(projectName, out hierarcy);
-            IVsBuildPropertyStorage buildPropStorage = hierarcy as IVsBuildPropertyStorage;
+            IVsHierarchy hierarchy;
+            vsSolution.GetProjectOfUniqueName(projectName, out hierarchy);
+            IVsBuildPropertyStorage buildPropStorage = hierarchy as IVsBuildPropertyStorage;
             if (buildPropStorage == null)
                 return string.Empty;
             string deviceName;

@@ -100,17 +100,17 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 
             // Checks the path both with and without one trailing "/", for example "src" also
             // matches "src/". A lone "/" is compared only as itself.
-            var inode = string.Empty;
+            var alternativePath = string.Empty;
             if (!path.EndsWith("/"))
             {
-                inode = path + "/";
+                alternativePath = path + "/";
             }
             else if (path.Length > 1)
             {
-                inode = path.Substring(0, path.Length - 1);
+                alternativePath = path.Substring(0, path.Length - 1);
             }
 
-            if (listDirectoryPaths.Contains(path, System.StringComparer.InvariantCultureIgnoreCase) || listDirectoryPaths.Contains(inode, System.StringComparer.InvariantCultureIgnoreCase))
+            if (listDirectoryPaths.Contains(path, System.StringComparer.InvariantCultureIgnoreCase) || listDirectoryPaths.Contains(alternativePath, System.StringComparer.InvariantCultureIgnoreCase))
             {
                 found = true;
             }

@@ -62,19 +62,19 @@ namespace Teltarex.VsIde.AvrStudio.Utils
             {
                 var hashValue = new byte[16];
 
-                var md5G = new MD5CryptoServiceProvider();
+                var md5 = new MD5CryptoServiceProvider();
                 var fileStream = FileStream;
                 try
                 {
                     if (fileStream != null)
                     {
-                        hashValue = md5G.ComputeHash(GetBytes(new StreamReader(fileStream).ReadToEnd()));
+                        hashValue = md5.ComputeHash(GetBytes(new StreamReader(fileStream).ReadToEnd()));
                         _length = fileStream.Length;
                     }
                 }
                 finally
                 {
-                    md5G.Dispose();
+                    md5.Dispose();
                     if (fileStream != null)
                     {
                         fileStream.Close();

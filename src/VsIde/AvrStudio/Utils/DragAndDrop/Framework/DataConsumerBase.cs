@@ -5,7 +5,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
 {
     public abstract class DataConsumerBase : IDataConsumer
     {
-        private string[] _mdataFormats;
+        private string[] _dataFormats;
 
         #region Properties
         public abstract DataConsumerActions DataConsumerActions { get; }
@@ -14,7 +14,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
         #region public API
         protected DataConsumerBase(string[] dataFormats)
         {
-            _mdataFormats = dataFormats;
+            _dataFormats = dataFormats;
         }
 
         public abstract event EventHandler DropEventHandler;
@@ -29,7 +29,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
             object data = null;
             foreach (string vsDataFormat in e.Data.GetFormats())
             {
-                foreach (string anAcceptedFormat in _mdataFormats)
+                foreach (string anAcceptedFormat in _dataFormats)
                 {
                     if (vsDataFormat.Equals(anAcceptedFormat))
                     {

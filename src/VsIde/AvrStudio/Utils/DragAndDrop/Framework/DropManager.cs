@@ -9,8 +9,8 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
     /// </summary>
     public class DropManager
     {
-        private FrameworkElement _mdropTarget;
-        private IDataConsumer[] _mdragDropConsumers;
+        private FrameworkElement _dropTarget;
+        private IDataConsumer[] _dragDropConsumers;
 
         public DropManager(FrameworkElement dropTarget, IDataConsumer dragDropConsumer)
             : this(dropTarget, new IDataConsumer[] { dragDropConsumer })
@@ -20,8 +20,8 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
 
         public DropManager(FrameworkElement dropTarget, IDataConsumer[] dragDropConsumers)
         {
-            this._mdropTarget = dropTarget;
-            this._mdragDropConsumers = dragDropConsumers;
+            this._dropTarget = dropTarget;
+            this._dragDropConsumers = dragDropConsumers;
 
             bool dragEnter = false;
             bool dragOver = false;
@@ -29,7 +29,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
             bool dragLeave = false;
 
             // The union of all consumers' action flags decides which events are hooked.
-            foreach (IDataConsumer aConsumer in this._mdragDropConsumers)
+            foreach (IDataConsumer aConsumer in this._dragDropConsumers)
             {
                 if ((aConsumer.DataConsumerActions & DataConsumerActions.DragEnter) != 0)
                 {
@@ -53,23 +53,23 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
             // handlers are attached.
             if (dragEnter || dragOver || drop || dragLeave)
             {
-                this._mdropTarget.AllowDrop = true;
+                this._dropTarget.AllowDrop = true;
             }
             if (dragEnter)
             {
-                this._mdropTarget.DragEnter += new DragEventHandler(DropTarget_DragEnter);
+                this._dropTarget.DragEnter += new DragEventHandler(DropTarget_DragEnter);
             }
             if (dragOver)
             {
-                this._mdropTarget.DragOver += new DragEventHandler(DropTarget_DragOver);
+                this._dropTarget.DragOver += new DragEventHandler(DropTarget_DragOver);
             }
             if (drop)
             {
-                this._mdropTarget.Drop += new DragEventHandler(DropTarget_Drop);
+                this._dropTarget.Drop += new DragEventHandler(DropTarget_Drop);
             }
             if (dragLeave)
             {
-                this._mdropTarget.DragLeave += new DragEventHandler(DropTarget_DragLeave);
+                this._dropTarget.DragLeave += new DragEventHandler(DropTarget_DragLeave);
             }
         }
 
@@ -77,7 +77,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
 
         void DropTarget_DragEnter(object sender, DragEventArgs e)
         {
-            var query = from dragDropConsumer in this._mdragDropConsumers
+            var query = from dragDropConsumer in this._dragDropConsumers
                         where ((DataConsumerActions.DragEnter & dragDropConsumer.DataConsumerActions) != 0)
                         select dragDropConsumer;
 
@@ -103,7 +103,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
 
         void DropTarget_DragOver(object sender, DragEventArgs e)
         {
-            var query = from dragDropConsumer in this._mdragDropConsumers
+            var query = from dragDropConsumer in this._dragDropConsumers
                         where ((DataConsumerActions.DragOver & dragDropConsumer.DataConsumerActions) != 0)
                         select dragDropConsumer;
 
@@ -124,7 +124,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
 
         void DropTarget_Drop(object sender, DragEventArgs e)
         {
-            var query = from dragDropConsumer in this._mdragDropConsumers
+            var query = from dragDropConsumer in this._dragDropConsumers
                         where ((DataConsumerActions.Drop & dragDropConsumer.DataConsumerActions) != 0)
                         select dragDropConsumer;
 
@@ -145,7 +145,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils.DragAndDrop.Framework
 
         void DropTarget_DragLeave(object sender, DragEventArgs e)
         {
-            var query = from dragDropConsumer in this._mdragDropConsumers
+            var query = from dragDropConsumer in this._dragDropConsumers
                         where ((DataConsumerActions.DragLeave & dragDropConsumer.DataConsumerActions) != 0)
                         select dragDropConsumer;
 
