@@ -49,7 +49,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils
 				        // occurrence is removed and the folder is prepended.
 				        if (startIndex > 0)
 				        {
-				            existingValue = existingValue.Remove(startIndex, path.Length).Insert(startIndex, "");
+				            existingValue = existingValue.Remove(startIndex, path.Length);
 				            AddToPathVariable(path, existingValue);
 				        }
 				    }

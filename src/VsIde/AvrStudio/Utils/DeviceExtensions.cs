@@ -15,7 +15,7 @@ namespace Teltarex.VsIde.AvrStudio.Utils
         /// </summary>
         public static PackDeviceInfo GetPackDeviceInfo(this IDeviceManager manager, string deviceName)
         {
-            return ( manager.Devices.Where(device => string.Equals(device.Name, deviceName, System.StringComparison.InvariantCultureIgnoreCase)).Select(device => device) )
+            return manager.Devices.Where(device => string.Equals(device.Name, deviceName, System.StringComparison.InvariantCultureIgnoreCase))
                 .FirstOrDefault();
         }
     }
